@@ -123,9 +123,9 @@ namespace WeatherFetcher
 		{
 			//get a list of all the channel/item nodes
 			XmlNodeList items = null;
-			// Returns null when the document has no top-level "rss" element, and that result is
-			// dereferenced here directly.
-			if ((items = GetRssNode().SelectNodes("channel/item")) != null)
+			// GetRssNode returns null when the document has no top-level "rss" element; then
+			// nothing is shown.
+			if ((items = GetRssNode()?.SelectNodes("channel/item")) != null)
 			{
 				// An empty item list is taken as an unrecognised zip code or city.
 				if (items.Count > 0)
@@ -169,7 +169,15 @@ namespace WeatherFetcher
 			// Clearing first keeps an earlier title, forecast or error from showing beside a new
 			// lookup.
 			ClearFields();
-			ShowOutput();
+			// A feed that can't be fetched or read is reported beside the box.
+			try
+			{
+				ShowOutput();
+			}
+			catch (Exception ex) when (ex is System.Net.WebException || ex is XmlException)
+			{
+				errorProvider1.SetError(zipCodeBox, ex.Message);
+			}
 		}
 
 		private void radarButton_Click(object sender, System.EventArgs e)

@@ -1,9 +1,12 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -97,6 +100,28 @@ namespace WeatherFetcher.Tests
             LookUp("London");
             Assert.Equal("", Error());
             Assert.Equal("Forecast: Light Rain, 10°C", Text("forecastLbl"));
+
+            // A page with no rss root shows nothing; a feed that can't be reached is reported.
+            var page = new TcpListener(IPAddress.Loopback, 0);
+            page.Start();
+            Task.Run(() =>
+            {
+                using (TcpClient client = page.AcceptTcpClient())
+                using (var reader = new StreamReader(client.GetStream()))
+                using (var writer = new StreamWriter(client.GetStream()))
+                {
+                    while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                    writer.Write("HTTP/1.0 200 OK\r\nContent-Type: text/html\r\n\r\n<html><body>Service unavailable</body></html>");
+                }
+            });
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)page.LocalEndpoint).Port);
+            LookUp("London");
+            Assert.Equal("", Text("forecastLbl"));
+            Assert.Equal("", Error());
+
+            page.Stop();
+            LookUp("London");
+            Assert.NotEqual("", Error());
         }
 
         private radarForm OpenRadar()
