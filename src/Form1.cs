@@ -58,8 +58,8 @@ namespace WeatherFetcher
 			if (dFrb.Checked == true) {userDegrees = "F";}
 			else {userDegrees = "C";}
 
-			//grab user's zip code
-			string zipCode = zipCodeBox.Text;
+			//grab user's zip code, escaped for the query
+			string zipCode = Uri.EscapeDataString(zipCodeBox.Text);
 
 			//return formatted URI
 			return URI_Base + URI_degrees + userDegrees + URI_US + zipCode;
@@ -76,9 +76,8 @@ namespace WeatherFetcher
 
 			//grab user's city
 			string zipCode = zipCodeBox.Text;
-			// Only spaces are escaped; the city text is otherwise inserted into the query as
-			// typed.
-			zipCode = zipCode.Replace(" ", "%20");
+			// Escaped for the query: spaces become %20, and & or # stay part of the city.
+			zipCode = Uri.EscapeDataString(zipCode);
 
 			//return formatted URI
 			return URI_Base + URI_degrees + userDegrees + URI_UK + zipCode;
