@@ -67,7 +67,7 @@ namespace WeatherFetcher
 		/// The form opens at a client height of 32, showing only the button and list; it is
 		/// enlarged to fit the 600x571 picture box.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void getRadar_Click(object sender, System.EventArgs e)
 		{
 			// With no sector chosen the window stays small, but the image location is still set
 			// below.
@@ -116,7 +116,7 @@ namespace WeatherFetcher
             this.getRadar.TabIndex = 0;
             this.getRadar.Text = "Fetch Radar";
             this.getRadar.UseVisualStyleBackColor = true;
-            this.getRadar.Click += new System.EventHandler(this.button1_Click);
+            this.getRadar.Click += new System.EventHandler(this.getRadar_Click);
             // 
             // sectorBox
             // 
