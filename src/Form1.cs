@@ -75,12 +75,12 @@ namespace WeatherFetcher
 			else {userDegrees = "F";}
 
 			//grab user's city
-			string zipCode = zipCodeBox.Text;
+			string city = zipCodeBox.Text;
 			// Escaped for the query: spaces become %20, and & or # stay part of the city.
-			zipCode = Uri.EscapeDataString(zipCode);
+			city = Uri.EscapeDataString(city);
 
 			//return formatted URI
-			return URI_Base + URI_degrees + userDegrees + URI_UK + zipCode;
+			return URI_Base + URI_degrees + userDegrees + URI_UK + city;
 		}
 		
 		//Get the RSS Node
